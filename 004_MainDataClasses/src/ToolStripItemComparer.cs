@@ -1,0 +1,20 @@
+using System;
+using System.Collections;
+using System.Windows.Forms;
+
+namespace MainData.Classes
+{
+    public class ToolStripItemComparer : IComparer
+    {
+        int IComparer.Compare(Object x, Object y)
+        {
+            // Arguments that are not ToolStripItem throw InvalidCastException.
+            ToolStripItem b = (ToolStripItem)x;
+            ToolStripItem a = (ToolStripItem)y;
+            // Case-insensitive, current culture; null Text sorts first.
+            return string.Compare(b.Text, a.Text, true);
+        }
+
+
+    }
+}

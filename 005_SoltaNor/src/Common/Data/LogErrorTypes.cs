@@ -1,0 +1,10 @@
+namespace Common.Data {
+    /// <summary>
+    /// default(LogErrorTypes) is Information, the first member, at value zero.
+    /// </summary>
+    public enum LogErrorTypes {
+        Information,
+        Warning,
+        Error
+    }
+}
