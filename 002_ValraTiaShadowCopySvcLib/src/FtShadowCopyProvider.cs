@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.ServiceModel;
 using ValraTia.ShadowCopySvcLib.Contract;
-using Common.Interfaces;
+using SoltaNor.Common.Interfaces;
 
 namespace ValraTia.ShadowCopySvcLib
 {
@@ -34,7 +34,7 @@ namespace ValraTia.ShadowCopySvcLib
             }
             catch (Exception ex)
             {
-                logger.LogEvent(ex.ToString(), Common.Data.LogErrorTypes.Error);
+                logger.LogEvent(ex.ToString(), SoltaNor.Common.Data.LogErrorTypes.Error);
                 resultDictionary[ID].Error = ex;
                 resultDictionary[ID].IsComplete = true;
             }

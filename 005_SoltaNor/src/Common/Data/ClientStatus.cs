@@ -1,6 +1,6 @@
 using System.Runtime.Serialization;
 
-namespace Common.Data {
+namespace SoltaNor.Common.Data {
     /// <summary>
     /// WCF sends each member by its name, so renaming one breaks peers still using the old name. OK
     /// comes first and takes the value zero, so default(ClientStatus) reads as OK rather than None.

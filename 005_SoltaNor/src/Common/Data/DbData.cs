@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.Serialization;
 
-namespace Common.Data {
+namespace SoltaNor.Common.Data {
     [DataContract]
     public enum MemberType {
         [EnumMember]

@@ -1,4 +1,4 @@
-namespace Common.Data {
+namespace SoltaNor.Common.Data {
     /// <summary>
     /// default(LogErrorTypes) is Information, the first member, at value zero.
     /// </summary>

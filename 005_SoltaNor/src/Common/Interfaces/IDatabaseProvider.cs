@@ -1,10 +1,10 @@
 using System;
 using System.Collections.Generic;
-using Common.Data;
-using Common.Data.Enums;
-using Common.Classes;
+using SoltaNor.Common.Data;
+using SoltaNor.Common.Data.Enums;
+using SoltaNor.Common.Classes;
 
-namespace Common.Interfaces
+namespace SoltaNor.Common.Interfaces
 {
     /// <summary>
     /// Defines methods to retrieving data from the database that will be the same in every project

@@ -1,10 +1,10 @@
 using System;
-using Common.Data;
-using Common.Data.Enums;
+using SoltaNor.Common.Data;
+using SoltaNor.Common.Data.Enums;
 using System.Runtime.Serialization;
 using System.Xml.Serialization;
 
-namespace Common.Interfaces
+namespace SoltaNor.Common.Interfaces
 {
     /// <summary>
     /// Defines Log Report properies

@@ -1,7 +1,7 @@
 using System;
-using Common.Data;
+using SoltaNor.Common.Data;
 
-namespace Common.Interfaces
+namespace SoltaNor.Common.Interfaces
 {
     /// <summary>
     /// Defines methods for logging

@@ -1,9 +1,9 @@
 using System;
-using Common.Data.Enums;
-using Common.Data;
+using SoltaNor.Common.Data.Enums;
+using SoltaNor.Common.Data;
 using System.Runtime.Serialization;
 
-namespace Common.Interfaces
+namespace SoltaNor.Common.Interfaces
 {
     /// <summary>
     /// Defines general instance data properties

@@ -1,4 +1,4 @@
-namespace Common.Data.Enums {
+namespace SoltaNor.Common.Data.Enums {
     /// <summary>
     /// No member has an explicit value, so inserting one shifts the number of every member after
     /// it.

@@ -1,6 +1,6 @@
 using System;
 
-namespace Common.Data.Enums {
+namespace SoltaNor.Common.Data.Enums {
     /// <summary>
     /// Values follow declaration order from Id at zero, so Selected is 13 and reordering renumbers
     /// the columns.

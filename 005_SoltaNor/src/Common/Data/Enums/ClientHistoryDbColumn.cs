@@ -1,4 +1,4 @@
-namespace Common.Data.Enums
+namespace SoltaNor.Common.Data.Enums
 {
     /// <summary>
     /// Defines possible columns to order by when selecting items from Client History table

@@ -1,6 +1,6 @@
 using System.Runtime.Serialization;
 
-namespace Common.Data.Enums
+namespace SoltaNor.Common.Data.Enums
 {
     /// <summary>
     /// Defines the connection type that will be used for notification emails

@@ -1,4 +1,4 @@
-namespace Common.Data.Enums
+namespace SoltaNor.Common.Data.Enums
 {
     /// <summary>
     /// Defines the general client status

@@ -1,4 +1,4 @@
-namespace Common.Data.Enums
+namespace SoltaNor.Common.Data.Enums
 {
     /// <summary>
     /// Defines which email settings items GUI should maintain correctly

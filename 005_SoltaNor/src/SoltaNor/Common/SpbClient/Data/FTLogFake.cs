@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Reflection;
+using SoltaNor.Common.Data;
 
 namespace SoltaNor.Common.SpbClient.Data
 {
@@ -28,7 +29,7 @@ namespace SoltaNor.Common.SpbClient.Data
 
         public static void Error(string message)
         {
-            Log(message, (int) LogType.Error);
+            Log(message, (int) LogErrorTypes.Error);
         }
 
         private static void Log(string message, int logType)
@@ -46,7 +47,7 @@ namespace SoltaNor.Common.SpbClient.Data
 
             switch (logType)
             {
-                case (int)LogType.Error:
+                case (int)LogErrorTypes.Error:
                     Error(message, methodInfo.ReflectedType.Name, methodInfo.Name, fileName, lineNumber, assemblyName);
                     break;
                }

@@ -64,13 +64,17 @@ namespace SoltaNor.Common.SpbClient.Data
 		/// <param name="writer">XML writer</param>
         public void WriteXml(XmlWriter writer)
         {
-			// Unlike the folder lists, an empty list writes nothing, leaving the element empty.
+			// A null or empty list is written as the text "*" instead of PST elements.
 			if (PSTs != null && PSTs.Any())
 			{
 				foreach (string pst in PSTs)
 				{
 					writer.WriteElementString("PST", pst);
 				}
+			}
+			else
+			{
+				writer.WriteString("*");
 			}
         }
     }

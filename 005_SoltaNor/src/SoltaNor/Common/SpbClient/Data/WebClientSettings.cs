@@ -17,7 +17,7 @@ namespace SoltaNor.Common.SpbClient.Data
         [XmlElement("WebServerHost", Form = XmlSchemaForm.Qualified)]
         public string WebServerHost { get; set; }
 
-        public bool ShouldSerializeBaseUrl() { return !String.IsNullOrEmpty(WebServerHost); }
+        public bool ShouldSerializeWebServerHost() { return !String.IsNullOrEmpty(WebServerHost); }
 
         /// <summary>
         /// Each nullable setting below has a matching ShouldSerialize method, so XmlSerializer

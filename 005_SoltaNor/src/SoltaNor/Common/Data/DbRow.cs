@@ -1,0 +1,9 @@
+using System.Runtime.Serialization;
+
+namespace SoltaNor.Common.Data
+{
+    [DataContract]
+    public class DbRow
+    {
+    }
+}
