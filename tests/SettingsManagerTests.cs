@@ -13,6 +13,7 @@ namespace Tests
         public void TracksOneSettingsRoundAcrossClients()
         {
             SettingsManager manager = new SettingsManager(TimeSpan.FromHours(1), 100);
+            Assert.Null(manager.PrepareSettingForSending());
             manager.AddRequestClient(first, "Work");
             manager.AddRequestClient(second, "Home");
 

@@ -100,6 +100,21 @@ namespace Tests
             Assert.Equal("after", read.DestinationPath);
         }
 
+        [Theory]
+        [InlineData("<BackupPasswordIgnore />")]
+        [InlineData("<PSTToBackup />")]
+        [InlineData("<FolderToBackup />")]
+        [InlineData("<FolderClassToBackup />")]
+        [InlineData("<SourcePathIgnoreFolder type=\"Manual\" />")]
+        [InlineData("<SourcePathIgnoreFolder><FolderPath>C:\\Skip</FolderPath></SourcePathIgnoreFolder>")]
+        public void EmptyOrUntypedListElementLeavesTheNextSettingInPlace(string element)
+        {
+            Settings settings = Read("<Settings>" + element + "<DestinationPath>after</DestinationPath><SourcePath>last</SourcePath></Settings>");
+
+            Assert.Equal("after", settings.DestinationPath);
+            Assert.Equal("last", settings.SourcePath);
+        }
+
         [Fact]
         public void SchedulingValuesFallBackWhenOutOfRange()
         {
@@ -146,9 +161,9 @@ namespace Tests
             Assert.Equal(default(DateTime), monthly.GetMonthlyTime());
             monthly.SetMonthlyTime(today.AddHours(6));
             monthly.SetMonthlyTime(today.AddHours(7));
-            Assert.Equal(today.AddHours(6), monthly.GetMonthlyTime());
+            Assert.Equal(today.AddHours(7), monthly.GetMonthlyTime());
             monthly.SetDefaultTimes();
-            Assert.Equal(2, monthly.Times.Count);
+            Assert.Equal(1, monthly.Times.Count);
 
             Scheduling daily = new Scheduling { Type = ScheduleType.Daily };
             daily.SetDefaultTimes();
@@ -244,9 +259,10 @@ namespace Tests
         public void ConnectionEqualityCloneAndSerializeCheck()
         {
             Connection range = new Connection { Type = ConnectionType.IPRANGE, IPRange = new List<string> { "a", "b" }, RetryTimes = 1 };
-            Connection reordered = new Connection { Type = ConnectionType.IPRANGE, IPRange = new List<string> { "b", "a" }, RetryTimes = 5 };
+            Connection reordered = new Connection { Type = ConnectionType.IPRANGE, IPRange = new List<string> { "b", "a" }, RetryTimes = 1 };
 
             Assert.True(range.Equals(reordered));
+            Assert.False(range.Equals(new Connection { Type = ConnectionType.IPRANGE, IPRange = new List<string> { "a", "b" }, RetryTimes = 5 }));
             Assert.True(range.Equals((object)reordered));
             Assert.False(range.Equals(new Connection { Type = ConnectionType.IPRANGE, IPRange = new List<string> { "a", "c" } }));
             Assert.False(range.Equals(new Connection { Type = ConnectionType.IPRANGE }));

@@ -1,10 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.ServiceModel;
 using System.Threading;
+using System.Threading.Tasks;
 using SoltaNor.Common.Data;
 using SoltaNor.Common.Interfaces;
 using ValraTia.ShadowCopySvcLib;
@@ -80,6 +82,18 @@ namespace Tests
             });
 
             Assert.Contains(logger.Lines, l => l.Key == LogErrorTypes.Error && l.Value.Contains(filePath));
+        }
+
+        [Fact]
+        public void ConcurrentRequestsKeepEveryResult()
+        {
+            FtShadowCopyProvider provider = new FtShadowCopyProvider(logger);
+            string filePath = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".pst");
+            Guid[] ids = Enumerable.Range(0, 10000).Select(i => Guid.NewGuid()).ToArray();
+
+            Parallel.ForEach(ids, id => provider.MakeShadowCopy(filePath, id));
+
+            Assert.All(ids, id => Assert.True(provider.GetResult(id).IsComplete));
         }
 
         private class RecordingLogger : ILogger

@@ -12,6 +12,7 @@ namespace ValraTia.ShadowCopySvcLib
     {
         private ILogger logger;
         private static Dictionary<Guid, ShadowResult> resultDictionary;
+        private static readonly object resultLock = new object();
         private ForTeam.ShadowCopyLib.ShadowCopy shadowCopy;
         public FtShadowCopyProvider(ILogger logger)
         {
@@ -21,35 +22,55 @@ namespace ValraTia.ShadowCopySvcLib
 
         public void MakeShadowCopy(string pstFilePath, Guid ID)
         {
-            resultDictionary[ID] = new ShadowResult();
+            lock (resultLock)
+            {
+                resultDictionary[ID] = new ShadowResult();
+            }
             try
             {
-                if (this.shadowCopy == null)
+                lock (resultLock)
                 {
-                    this.shadowCopy = new ForTeam.ShadowCopyLib.ShadowCopy();
+                    if (this.shadowCopy == null)
+                    {
+                        this.shadowCopy = new ForTeam.ShadowCopyLib.ShadowCopy();
+                    }
                 }
                 string shadowPath = shadowCopy.DoShadowCopy(pstFilePath, ref logger, ID);
-                resultDictionary[ID].CopiedFilePath = shadowPath;
-                resultDictionary[ID].IsComplete = true;
+                lock (resultLock)
+                {
+                    resultDictionary[ID].CopiedFilePath = shadowPath;
+                    resultDictionary[ID].IsComplete = true;
+                }
             }
             catch (Exception ex)
             {
                 logger.LogEvent(ex.ToString(), SoltaNor.Common.Data.LogErrorTypes.Error);
-                resultDictionary[ID].Error = ex;
-                resultDictionary[ID].IsComplete = true;
+                lock (resultLock)
+                {
+                    // A plain Exception, as the data contract declares: a derived type would fail
+                    // to serialize.
+                    resultDictionary[ID].Error = new Exception(ex.Message);
+                    resultDictionary[ID].IsComplete = true;
+                }
             }
         }
 
         public void ReleaseShadowCopy(Guid ID)
         {
             if (shadowCopy != null) { this.shadowCopy.ReleaseShadowCopy(ID); }
-            resultDictionary.Remove(ID);
+            lock (resultLock)
+            {
+                resultDictionary.Remove(ID);
+            }
         }
 
         public ShadowResult GetResult(Guid ID)
         {
             ShadowResult result = null; ;
-            if (resultDictionary.ContainsKey(ID)) { result = resultDictionary[ID]; }
+            lock (resultLock)
+            {
+                if (resultDictionary.ContainsKey(ID)) { result = resultDictionary[ID]; }
+            }
 
             return result;
         }

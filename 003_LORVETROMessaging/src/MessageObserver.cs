@@ -401,6 +401,11 @@ namespace LORVETRO.Messaging
 
             messagesReceiver?.Abort();
             emailsDownloader?.Abort();
+            // The aborted downloader may never send the creator its null, so it is sent here; a
+            // second null, after the downloader's own, changes nothing.
+            emailsDownloader?.Join();
+            creatorThreadInitialized.WaitOne();
+            emailsToCreateQ.Enqueue(null);
             // The creator is joined, not aborted, so its final pass and SaveResults can still run.
             outlookMailsCreator?.Join();
             IsInitialized = false;

@@ -103,9 +103,10 @@ namespace SoltaNor.Common.Data
             var xs = new XmlSerializer(GetType());
 
             // FileMode.Create overwrites and truncates any existing file at this path.
-            var writer = new FileStream(filePath, FileMode.Create);
-            xs.Serialize(writer, this);
-            writer.Close();
+            using (var writer = new FileStream(filePath, FileMode.Create))
+            {
+                xs.Serialize(writer, this);
+            }
         }
 
         /// <summary>

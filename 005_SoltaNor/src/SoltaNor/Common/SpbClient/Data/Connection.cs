@@ -138,12 +138,11 @@ namespace SoltaNor.Common.SpbClient.Data
 		/// <summary>
 		///		Function to override the hash code function
 		/// </summary>
-		/// <returns>base's hash code</returns>
+		/// <returns>the hash code of the connection's type</returns>
 		public override int GetHashCode()
 		{
-			// This is reference-based while Equals compares values, so two equal connections can
-			// hash differently in a dictionary or set.
-			return base.GetHashCode();
+			// Equals always compares Type, so equal connections hash alike.
+			return Type.GetHashCode();
 		}
 
 		/// <summary>
@@ -164,8 +163,8 @@ namespace SoltaNor.Common.SpbClient.Data
 				return false;
 			if(PingMaxValue != other.PingMaxValue)
 				return false;
-			// RetryTimes is not among the compared fields, so connections differing only in
-			// RetryTimes compare equal.
+			if(RetryTimes != other.RetryTimes)
+				return false;
 			if(RetryInterval != other.RetryInterval)
 				return false;
 			if(RunConnectionTest != other.RunConnectionTest)

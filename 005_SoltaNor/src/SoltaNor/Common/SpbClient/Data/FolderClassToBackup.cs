@@ -46,16 +46,21 @@ namespace SoltaNor.Common.SpbClient.Data
 		public void ReadXml(XmlReader reader)
 		{
 			// Steps over the wrapper element when the reader is positioned on it, so the loop
-			// below sees the FolderClass children.
+			// below sees the FolderClass children; an empty element has no children and no
+			// closing tag, so stepping over it ends the read.
 			while (reader.MoveToContent() == XmlNodeType.Element
-			&& reader.LocalName == "FolderClassToBackup") reader.Read();
+			&& reader.LocalName == "FolderClassToBackup")
+			{
+				bool isEmptyElement = reader.IsEmptyElement;
+				reader.Read();
+				if (isEmptyElement) return;
+			}
 			// Each ReadElementContentAsString moves past its element, so this loop collects
 			// consecutive FolderClass entries only.
 			while (reader.MoveToContent() == XmlNodeType.Element
 				&& reader.LocalName == "FolderClass") FolderClassesToBackup.Add(reader.ReadElementContentAsString());
 			while (reader.MoveToContent() == XmlNodeType.Text) reader.Read();
-			// Consumes the closing wrapper tag, or whatever node comes next when the element had
-			// no end tag.
+			// Consumes the closing wrapper tag.
 			reader.Read();
 		}
 

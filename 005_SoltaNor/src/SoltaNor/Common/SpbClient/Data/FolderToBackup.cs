@@ -46,9 +46,15 @@ namespace SoltaNor.Common.SpbClient.Data
         public void ReadXml(XmlReader reader)
         {
             // Steps over the wrapper element when the reader is positioned on it, so the loop
-            // below sees the Folder children.
+            // below sees the Folder children; an empty element has no children and no closing
+            // tag, so stepping over it ends the read.
             while (reader.MoveToContent() == XmlNodeType.Element
-                && reader.LocalName == "FolderToBackup") reader.Read();
+                && reader.LocalName == "FolderToBackup")
+            {
+                bool isEmptyElement = reader.IsEmptyElement;
+                reader.Read();
+                if (isEmptyElement) return;
+            }
             // Each ReadElementContentAsString moves past its element, so only consecutive Folder
             // entries are collected.
             while (reader.MoveToContent() == XmlNodeType.Element

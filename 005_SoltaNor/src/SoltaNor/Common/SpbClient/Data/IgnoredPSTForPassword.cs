@@ -45,9 +45,15 @@ namespace SoltaNor.Common.SpbClient.Data
 		/// <param name="reader">XML reader</param>
         public void ReadXml(XmlReader reader)
         {
-            // Steps over the BackupPasswordIgnore wrapper element when the reader is on it.
+            // Steps over the BackupPasswordIgnore wrapper element when the reader is on it; an
+            // empty element has no content and no closing tag, so stepping over it ends the read.
             while (reader.MoveToContent() == XmlNodeType.Element
-                && reader.LocalName == "BackupPasswordIgnore") reader.Read();
+                && reader.LocalName == "BackupPasswordIgnore")
+            {
+                bool isEmptyElement = reader.IsEmptyElement;
+                reader.Read();
+                if (isEmptyElement) return;
+            }
             // Each ReadElementContentAsString moves past its element, so only consecutive PST
             // entries are collected.
             while (reader.MoveToContent() == XmlNodeType.Element

@@ -33,9 +33,14 @@ namespace SoltaNor.Common.SpbClient.Data
 
         public void ReadXml(System.Xml.XmlReader reader)
         {
-            // Steps into the wrapper element when the reader is still on it.
+            // Steps into the wrapper element when the reader is still on it; an empty element has
+            // no content and no closing tag, so stepping over it ends the read.
             while (reader.MoveToContent() == System.Xml.XmlNodeType.Element && reader.LocalName == "PSTToBackup")
+            {
+                bool isEmptyElement = reader.IsEmptyElement;
                 reader.Read();
+                if (isEmptyElement) return;
+            }
 
             while (reader.MoveToContent() == System.Xml.XmlNodeType.Element && reader.LocalName == "PST")
                 this.PSTs.Add(reader.ReadElementContentAsString());

@@ -120,8 +120,8 @@ namespace SoltaNor.Common.SpbClient.Data
             time time1 = new time();
             time1.Selected = true;
             time1.SetTime(dateTime);
-            // Appends rather than replacing, so earlier entries stay first and GetMonthlyTime
-            // keeps returning the earlier one.
+            // Replaces earlier entries, since GetMonthlyTime reads only the first one.
+            Times.Clear();
             Times.Add(time1);
         }
 
@@ -174,9 +174,8 @@ namespace SoltaNor.Common.SpbClient.Data
 
         public override int GetHashCode()
         {
-            // Uses reference identity while Equals compares values, so equal instances can hash
-            // differently.
-            return base.GetHashCode();
+            // Equals always compares Type, so equal instances hash alike.
+            return Type.GetHashCode();
         }
 
         public bool Equals(Scheduling other)

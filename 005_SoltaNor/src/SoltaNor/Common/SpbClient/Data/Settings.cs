@@ -700,12 +700,21 @@ namespace SoltaNor.Common.SpbClient.Data
                 // Get attributes
                 while (reader.MoveToContent() == XmlNodeType.Element && reader.LocalName == "SourcePathIgnoreFolder")
                 {
-                    // Enum.Parse throws for a missing or unknown type attribute. Type then keeps
-                    // its default value and the loop stops.
-                    Type = (DetectionType)Enum.Parse(typeof(DetectionType), reader.GetAttribute("type"));
+                    // A missing or unknown type attribute leaves Type at its default value.
+                    DetectionType type;
+                    if (Enum.TryParse(reader.GetAttribute("type"), out type))
+                    {
+                        Type = type;
+                    }
                     // Read moves from the start element into its content, which is the first
-                    // FolderPath or the "*" text.
+                    // FolderPath or the "*" text; an empty element has neither, nor an end tag,
+                    // so Read already leaves it.
+                    bool isEmptyElement = reader.IsEmptyElement;
                     reader.Read();
+                    if (isEmptyElement)
+                    {
+                        return;
+                    }
                 }
             }
             catch

@@ -111,9 +111,12 @@ namespace SoltaNor.Common.SpbClient.Data
         {
             get
             {
-                if (ReceivedSettings != null && ReceivedSettings.Count > 0)
+                lock (ReceivedSettings)
                 {
-                    return ReceivedSettings.ToDictionary(x => x.Key, x => x.Value.Select(y => y.Name).ToList());
+                    if (ReceivedSettings != null && ReceivedSettings.Count > 0)
+                    {
+                        return ReceivedSettings.ToDictionary(x => x.Key, x => x.Value.Select(y => y.Name).ToList());
+                    }
                 }
                 return null;
             }
@@ -154,7 +157,10 @@ namespace SoltaNor.Common.SpbClient.Data
         {
             ClearListBeforeSetSettings();
 
-            ReceivedSettings.Clear();
+            lock (ReceivedSettings)
+            {
+                ReceivedSettings.Clear();
+            }
         }
 
         public Dictionary<Guid, List<string>> PrepareSettingForSending()
@@ -171,8 +177,11 @@ namespace SoltaNor.Common.SpbClient.Data
                 ReceivedSettings.Clear();
             }
 
-            // ReceivedSettingsList returns null when nothing was received, which makes this loop
-            // throw.
+            // ReceivedSettingsList returns null when nothing was received: there is nothing to send.
+            if (requestToClients == null)
+            {
+                return null;
+            }
             foreach (var guid in requestToClients.Keys)
             {
                 foreach (var profileName in requestToClients[guid])
@@ -207,32 +216,33 @@ namespace SoltaNor.Common.SpbClient.Data
         /// </summary>
         public bool AddReceivedSettings(Guid guid, Profile settings)
         {
-            if (SendToClients.ContainsKey(guid))
+            // The GUID is checked under the lock that removes it, so it cannot leave in between.
+            lock (SendToClients)
             {
-                lock (SendToClients)
+                if (!SendToClients.ContainsKey(guid))
                 {
-                    if (SendToClients[guid].Contains(settings.Name))
-                    {
-                        SendToClients[guid].Remove(settings.Name);
-                    }
-                    // A GUID whose last awaited profile arrived leaves the pending set, which
-                    // lowers NotRepliedClientsCount.
-                    if (SendToClients[guid].Count == 0)
-                    {
-                        SendToClients.Remove(guid);
-                    }
+                    return false;
                 }
-                lock (ReceivedSettings)
+                if (SendToClients[guid].Contains(settings.Name))
                 {
-                    if (!ReceivedSettings.ContainsKey(guid))
-                    {
-                        ReceivedSettings.Add(guid, new List<Profile>());
-                    }
-                    ReceivedSettings[guid].Add(settings);
+                    SendToClients[guid].Remove(settings.Name);
                 }
-                return true;
+                // A GUID whose last awaited profile arrived leaves the pending set, which
+                // lowers NotRepliedClientsCount.
+                if (SendToClients[guid].Count == 0)
+                {
+                    SendToClients.Remove(guid);
+                }
             }
-            return false;
+            lock (ReceivedSettings)
+            {
+                if (!ReceivedSettings.ContainsKey(guid))
+                {
+                    ReceivedSettings.Add(guid, new List<Profile>());
+                }
+                ReceivedSettings[guid].Add(settings);
+            }
+            return true;
         }
 
         /// <summary>
@@ -241,29 +251,30 @@ namespace SoltaNor.Common.SpbClient.Data
         /// </summary>
         public bool AddSetSettingsResults(Guid guid, string profileName, SetSpbResult result)
         {
-            if (SendToClients.ContainsKey(guid) && SendToClients[guid].Contains(profileName))
+            // The GUID and name are checked under the lock that removes them.
+            lock (SendToClients)
             {
-                lock (SendToClients)
+                if (!SendToClients.ContainsKey(guid) || !SendToClients[guid].Contains(profileName))
                 {
-                    SendToClients[guid].Remove(profileName);
-                    if (SendToClients[guid].Count == 0)
-                    {
-                        SendToClients.Remove(guid);
-                    }
+                    return false;
                 }
-                lock (SetResults)
+                SendToClients[guid].Remove(profileName);
+                if (SendToClients[guid].Count == 0)
                 {
-                    if (!SetResults.ContainsKey(guid))
-                    {
-                        SetResults.Add(guid, new Dictionary<string, SetSpbResult>());
-                    }
-                    // Dictionary.Add throws if the same profile name already has a result for this
-                    // GUID.
-                    SetResults[guid].Add(profileName, result);
+                    SendToClients.Remove(guid);
                 }
-                return true;
             }
-            return false;
+            lock (SetResults)
+            {
+                if (!SetResults.ContainsKey(guid))
+                {
+                    SetResults.Add(guid, new Dictionary<string, SetSpbResult>());
+                }
+                // Dictionary.Add throws if the same profile name already has a result for this
+                // GUID.
+                SetResults[guid].Add(profileName, result);
+            }
+            return true;
         }
 
         /// <summary>
@@ -272,13 +283,16 @@ namespace SoltaNor.Common.SpbClient.Data
         /// </summary>
         public SetSpbResult GetSetSettingsException()
         {
-            foreach (var guid in SetResults.Keys)
+            lock (SetResults)
             {
-                foreach (var result in SetResults[guid])
+                foreach (var guid in SetResults.Keys)
                 {
-                    if (!result.Value.SavedSuccessfully)
+                    foreach (var result in SetResults[guid])
                     {
-                        return result.Value;
+                        if (!result.Value.SavedSuccessfully)
+                        {
+                            return result.Value;
+                        }
                     }
                 }
             }
@@ -305,11 +319,13 @@ namespace SoltaNor.Common.SpbClient.Data
 
         private void ClearListBeforeSetSettings()
         {
-            // SetResults is cleared while holding only the SendToClients lock.
             lock (SendToClients)
             {
                 SendToClients.Clear();
-                SetResults.Clear();
+                lock (SetResults)
+                {
+                    SetResults.Clear();
+                }
             }
         }
     }
