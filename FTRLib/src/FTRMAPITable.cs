@@ -11,7 +11,7 @@ namespace FTRLib
 
         public FTRMAPITable(Redemption.MAPITable mapiTable)
         {
-            _currentObj = (MAPITable)mapiTable;
+            _currentObj = mapiTable;
         }
 
         /// <summary>
@@ -19,7 +19,7 @@ namespace FTRLib
         /// </summary>
         public void Sort(Object Property, Object Descending)
         {
-            ((_IMAPITable)_currentObj).Sort(Property, Descending);
+            _currentObj.Sort(Property, Descending);
         }
 
         public void GoToFirst()

@@ -66,7 +66,7 @@ namespace ValraTia.ShadowCopySvcLib
 
         public ShadowResult GetResult(Guid ID)
         {
-            ShadowResult result = null; ;
+            ShadowResult result = null;
             lock (resultLock)
             {
                 if (resultDictionary.ContainsKey(ID)) { result = resultDictionary[ID]; }

@@ -66,7 +66,7 @@ namespace SoltaNor.Common.Data
         public long BackupStorageUsedGB()
         {
             // Truncates as well: 1572864 gives 1 GB, and anything under 1048576 gives 0.
-            return BackupStorageUsed / (1024 * 1024); ;
+            return BackupStorageUsed / (1024 * 1024);
         }
 
         [DataMember()]

@@ -22,17 +22,16 @@ namespace SoltaNor.Common.SpbClient.Data
                 Assembly assembly = Assembly.GetEntryAssembly() ?? Assembly.GetExecutingAssembly();
                 Version version = assembly.GetName().Version;
                 // Formats version 4.5.123 as "4.05.0123"; the revision part is left out.
-                string buildVersion = string.Format("{0}.{1:00}.{2:0000}", (object)version.Major, (object)version.Minor, (object)version.Build);
-                return buildVersion;
+                return string.Format("{0}.{1:00}.{2:0000}", version.Major, version.Minor, version.Build);
             }
         }
 
         public static void Error(string message)
         {
-            Log(message, (int) LogErrorTypes.Error);
+            Log(message, LogErrorTypes.Error);
         }
 
-        private static void Log(string message, int logType)
+        private static void Log(string message, LogErrorTypes logType)
         {
             // Skips two frames, Log and the public Error, so the frame is the caller of Error;
             // calling Log by another path would report the wrong method.
@@ -47,7 +46,7 @@ namespace SoltaNor.Common.SpbClient.Data
 
             switch (logType)
             {
-                case (int)LogErrorTypes.Error:
+                case LogErrorTypes.Error:
                     Error(message, methodInfo.ReflectedType.Name, methodInfo.Name, fileName, lineNumber, assemblyName);
                     break;
                }
@@ -67,9 +66,7 @@ namespace SoltaNor.Common.SpbClient.Data
                 TraceListener listener = Trace.Listeners["DefaultListener"];
                 if (listener != null)
                 {
-                    listener.WriteLine(string.Format("Error: {0}: {1}: {2} {3} Method: {4}.{5} in {6} at {7}", DateTime.Now.ToString(DateTimeFormat),
-                                                   AssemblyVersion, assemblyName, message,
-                                                   className, methodName, fileName, lineNumber));
+                    listener.WriteLine(msg);
                     listener.Flush();
                 }
             }
