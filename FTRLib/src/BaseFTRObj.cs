@@ -71,7 +71,7 @@ namespace FTRLib
                     list.Add((BaseFTRObj)item);
                 }
             }
-            catch (Exception e)
+            catch (Exception)
             {
 
             }

@@ -82,7 +82,7 @@ namespace FTRLib
                 }
                 finally
                 {
-                    // This is in finally so the field is cleared even if the release throws.
+                    // A thread abort waits for a finally block, so the release is not cut off halfway.
                     Marshal.FinalReleaseComObject(_currentObj);
                     _currentObj = null;
                 }

@@ -9,10 +9,10 @@ namespace MainData.Classes
         int IComparer.Compare(Object x, Object y)
         {
             // Arguments that are not ToolStripItem throw InvalidCastException.
-            ToolStripItem b = (ToolStripItem)x;
-            ToolStripItem a = (ToolStripItem)y;
+            ToolStripItem itemX = (ToolStripItem)x;
+            ToolStripItem itemY = (ToolStripItem)y;
             // Case-insensitive, current culture; null Text sorts first.
-            return string.Compare(b.Text, a.Text, true);
+            return string.Compare(itemX.Text, itemY.Text, true);
         }
 
 

@@ -117,12 +117,12 @@ namespace SoltaNor.Common.SpbClient.Data
         public void SetMonthlyTime(DateTime dateTime)
         {
             if (Times == null) Times = new List<time>();
-            time time1 = new time();
-            time1.Selected = true;
-            time1.SetTime(dateTime);
+            time monthlyTime = new time();
+            monthlyTime.Selected = true;
+            monthlyTime.SetTime(dateTime);
             // Replaces earlier entries, since GetMonthlyTime reads only the first one.
             Times.Clear();
-            Times.Add(time1);
+            Times.Add(monthlyTime);
         }
 
         public Days GetDays()
